@@ -336,14 +336,13 @@ public class MovementController : MonoBehaviour
     }
 
     /// <summary>
-    /// Light pickups also flatten the light ball's Y scale to 0 after growing it.
+    /// Light pickups grow the light ball.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collider)
     {
         if(collider.gameObject.tag == "LightCollect")
         {
             lightBall.localScale = Vector3.Lerp(lightBall.localScale, lightBall.localScale * 1.15f, Time.deltaTime * 10);
-            lightBall.localScale = new Vector3(lightBall.localScale.x, 0f, lightBall.localScale.z);
             StateController.Instance.lightCollected++;
             
             Destroy(collider.transform.gameObject);

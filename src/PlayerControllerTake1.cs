@@ -49,9 +49,9 @@ public class PlayerControllerTake1 : MonoBehaviour
         if (h * GetComponent<Rigidbody>().velocity.x < maxSpeed)
             GetComponent<Rigidbody>().AddForce(transform.right * h * moveForce);
 
-        // Clamps X to maxSpeed while also setting Z to plus or minus maxSpeed.
+        // Clamps X to maxSpeed, keeping Y and Z.
         if (Mathf.Abs(GetComponent<Rigidbody>().velocity.x) > maxSpeed)
-            GetComponent<Rigidbody>().velocity = new Vector3(Mathf.Sign(GetComponent<Rigidbody>().velocity.x) * maxSpeed, GetComponent<Rigidbody>().velocity.y, Mathf.Sign(GetComponent<Rigidbody>().velocity.z) * maxSpeed);
+            GetComponent<Rigidbody>().velocity = new Vector3(Mathf.Sign(GetComponent<Rigidbody>().velocity.x) * maxSpeed, GetComponent<Rigidbody>().velocity.y, GetComponent<Rigidbody>().velocity.z);
 
         if (h > 0 && !facingRight)
             Flip();
