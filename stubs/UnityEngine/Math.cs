@@ -32,8 +32,6 @@ namespace UnityEngine
         {
             return Vector3.Distance(a, b);
         }
-
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3

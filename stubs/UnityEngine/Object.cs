@@ -135,7 +135,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         internal override bool destroyed => base.destroyed || gameObject.destroyed;
 
         public T GetComponent<T>()
