@@ -53,14 +53,7 @@ public class TitleScene
         intro.green = new Material { color = new Color(0, 1, 0) };
         intro.blue = new Material { color = new Color(0, 0, 1) };
 
-        foreach (GameObject gameObject in objects)
-        {
-            gameObject.SendMessage("Awake");
-        }
-        foreach (GameObject gameObject in objects)
-        {
-            gameObject.SendMessage("Start");
-        }
+        EnginePart.Load(objects);
     }
 
     private GameObject Make(string name, Vector3 position, Transform parent = null)
@@ -97,6 +90,13 @@ public static class EnginePart
     public static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    // Awake on every object, then Start, as a scene loads.
+    public static void Load(List<GameObject> objects)
+    {
+        objects.ForEach(gameObject => gameObject.SendMessage("Awake"));
+        objects.ForEach(gameObject => gameObject.SendMessage("Start"));
     }
 
     // One frame: Update on every script of each live object, then the frame's presses and releases end.

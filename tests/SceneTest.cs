@@ -34,11 +34,9 @@ public abstract class SceneTest : IDisposable
         return gameObject;
     }
 
-    // Awake on every object, then Start, as a scene loads.
     protected void Load()
     {
-        objects.ForEach(gameObject => gameObject.SendMessage("Awake"));
-        objects.ForEach(gameObject => gameObject.SendMessage("Start"));
+        EnginePart.Load(objects);
     }
 
     protected void Frames(int count = 1)
