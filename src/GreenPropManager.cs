@@ -7,6 +7,12 @@ public class GreenPropManager : MonoBehaviour
 
     [SerializeField] private float activeTime = 3;
     private bool areActive; 
+    private float showTime;
+
+    void Awake()
+    {
+        showTime = activeTime;
+    }
 
     // Update is called once per frame
     void Update()
@@ -47,7 +53,7 @@ public class GreenPropManager : MonoBehaviour
             greenProp.SetActive(false);
         }
 
-        // Resets to a fixed 3 seconds, not to the Inspector value.
-        activeTime = 3; 
+        // Resets to the Inspector value for the next showing.
+        activeTime = showTime; 
     }
 }

@@ -226,6 +226,13 @@ public class MovementController : MonoBehaviour
             chargeDurationTimer = 5;
             isInCharging = true;
         }
+        // Letting go in the air drops the charge without a push.
+        else if(Input.GetButtonUp("Charge"))
+        {
+            isCharging = false;
+            currentCharge = 1f;
+            chargeTimer = 5;
+        }
 
     }
 

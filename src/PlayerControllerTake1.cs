@@ -25,7 +25,7 @@ public class PlayerControllerTake1 : MonoBehaviour
 
         // Grounded is forced true, so jump is allowed at any time.
         grounded = true;
-        jump = Input.GetButtonDown("Jump") && grounded;
+        jump |= Input.GetButtonDown("Jump") && grounded;
     }
 
     void FixedUpdate()
@@ -35,12 +35,12 @@ public class PlayerControllerTake1 : MonoBehaviour
         if (inSpiral)
         {
             Quaternion rot = Quaternion.LookRotation(centerPos - transform.position);
-            rot.eulerAngles = new Vector3(transform.rotation.x, rot.eulerAngles.y, transform.rotation.z);
+            rot.eulerAngles = new Vector3(transform.rotation.eulerAngles.x, rot.eulerAngles.y, transform.rotation.eulerAngles.z);
             transform.rotation = rot;
             float dist = Vector2.Distance(new Vector2(centerPos.x, centerPos.z), new Vector2(transform.position.x, transform.position.z));
             // Lerping by radius/dist rescales the XZ offset from centerPos to length radius,
             // keeping the player on a circle. At dist 10 and radius 5, t is 0.5, the midpoint.
-            Vector2 relPlayerPos = Vector2.Lerp(new Vector2(centerPos.x, centerPos.z), new Vector2(transform.position.x, transform.position.z), radius / dist);
+            Vector2 relPlayerPos = Vector2.LerpUnclamped(new Vector2(centerPos.x, centerPos.z), new Vector2(transform.position.x, transform.position.z), radius / dist);
             transform.position = new Vector3(relPlayerPos.x, transform.position.y, relPlayerPos.y);
         }
 

@@ -184,6 +184,14 @@ public class Player3DTests : SceneTest
         Step();
         Assert.Equal(new Vector3(0, 20, 0), body.velocity);
         Assert.False(Get<bool>(controller, "facingRight"));
+
+        // A press survives a second frame that comes before the physics step.
+        Input.axes.Clear();
+        Input.pressed.Add("Jump");
+        controller.gameObject.SendMessage("Update");
+        Input.pressed.Clear();
+        Step();
+        Assert.Equal(new Vector3(0, 40, 0), body.velocity);
     }
 
     [Fact]

@@ -160,6 +160,24 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
+    public void ChargeLetGoInTheAirIsDroppedAndRunningWorksAfterLanding()
+    {
+        state.hasRed = true;
+        Input.held.Add("Charge");
+        Frames(25);
+        ground.SetActive(false);
+        Input.held.Clear();
+        Input.released.Add("Charge");
+        Frames();
+        Assert.Equal(0f, body.velocity.x);
+
+        ground.SetActive(true);
+        Input.axes["Horizontal"] = 1;
+        Frames();
+        Assert.Equal(0.5f, body.velocity.x, 3);
+    }
+
+    [Fact]
     public void SlowHitLeavesTheRockAndWithoutRedThereIsNoCharge()
     {
         Input.held.Add("Charge");

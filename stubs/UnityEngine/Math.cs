@@ -23,9 +23,9 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
+        public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
         {
-            return a + (b - a) * Mathf.Clamp(t, 0, 1);
+            return a + (b - a) * t;
         }
 
         public static float Distance(Vector2 a, Vector2 b)
