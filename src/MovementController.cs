@@ -103,7 +103,7 @@ public class MovementController : MonoBehaviour
     {
         // Ray of length 1 straight down from the pivot; only colliders on groundLayer count, so
         // the pivot must sit within 1 unit of the feet.
-        RaycastHit2D raycastHit2D = Physics2D.Raycast((Vector2)transform.position, (Vector2)Vector3.down, 1f, groundLayer);
+        RaycastHit2D raycastHit2D = Physics2D.Raycast(transform.position, Vector3.down, 1f, groundLayer);
 
         if (raycastHit2D.collider != null)
         {
