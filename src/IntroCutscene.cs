@@ -222,7 +222,7 @@ public class IntroCutscene : MonoBehaviour
         if (phase6LightAbsorbCounter >= phase6GreenThrow && !phase6GreenThrown)
         {
             GameObject newSmallLight2 = Instantiate(smallLightPrefab, bigLight.transform.position, bigLight.transform.rotation, lightTossContainer.transform);
-            newSmallLight2.transform.localScale = new Vector3(1, 1, 1);
+            newSmallLight2.transform.localScale = Vector3.one;
             newSmallLight2.GetComponent<MeshRenderer>().material = green;
             newSmallLight2.GetComponent<Animator>().Play("Base Layer.LightShootOut");
             Destroy(newSmallLight2, 0.5f);
@@ -232,7 +232,7 @@ public class IntroCutscene : MonoBehaviour
         if (phase6LightAbsorbCounter >= phase6BlueThrow && !phase6BlueThrown)
         {
             GameObject newSmallLight2 = Instantiate(smallLightPrefab, bigLight.transform.position, bigLight.transform.rotation, lightTossContainer.transform);
-            newSmallLight2.transform.localScale = new Vector3(1, 1, 1);
+            newSmallLight2.transform.localScale = Vector3.one;
             newSmallLight2.GetComponent<MeshRenderer>().material = blue;
             newSmallLight2.GetComponent<Animator>().Play("Base Layer.LightShootOut");
             Destroy(newSmallLight2, 0.5f);
@@ -244,7 +244,7 @@ public class IntroCutscene : MonoBehaviour
         if (phase6LightAbsorbCounter >= phase6LightAbsorbTotal)
         {
             redLight = Instantiate(smallLightPrefab, bigLight.transform.position, bigLight.transform.rotation, lightTossContainer.transform);
-            redLight.transform.localScale = new Vector3(1, 1, 1);
+            redLight.transform.localScale = Vector3.one;
             redLight.GetComponent<MeshRenderer>().material = red;
             currentPhase = 7;
         }

@@ -327,7 +327,7 @@ public class MovementController : MonoBehaviour
         if(StateController.Instance.isPlayerDead == true)
         {
             playerbody.transform.position = StateController.Instance.respawnPoint;
-            playerbody.velocity = new Vector2(0f, 0f);
+            playerbody.velocity = Vector2.zero;
             playerbody.angularVelocity = 0f;
             hasHovered = true;
         }
