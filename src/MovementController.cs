@@ -222,7 +222,7 @@ public class MovementController : MonoBehaviour
             // defaults pushes 2500 in a single step.
             playerbody.AddForce(new Vector2(moveSpeed * currentCharge, 0));
             currentCharge = 1f;
-            chargeTimer = 5;
+            chargeTimer = chargingDuration;
             chargeDurationTimer = 5;
             isInCharging = true;
         }
@@ -231,7 +231,7 @@ public class MovementController : MonoBehaviour
         {
             isCharging = false;
             currentCharge = 1f;
-            chargeTimer = 5;
+            chargeTimer = chargingDuration;
         }
 
     }
