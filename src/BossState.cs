@@ -10,7 +10,7 @@ public class BossState : StateMachineBehaviour
         animator.SetBool("IsBossExploding", true);
     }
 
-    override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateinfo, int layerindex)
+    override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         animator.SetBool("IsBossExploding", true);
     }
